@@ -593,3 +593,96 @@ namespace DMF
 		}
 	}
 }
+namespace DMF
+{
+	public class DMFSceneFile
+	{
+		[JsonProperty( "metadata" )] public DMFSceneMetaData Metadata;
+		[JsonProperty( "collections" )] public List<DMFCollection> Collections = new List<DMFCollection>();
+		[JsonProperty( "models" )] public List<DMFNode> Models = new List<DMFNode>();
+		[JsonProperty( "skeletons" )] public List<DMFSkeleton> Skeletons = new List<DMFSkeleton>();
+		[JsonProperty( "bufferViews" )] public List<DMFBufferView> BufferViews = new List<DMFBufferView>();
+		[JsonProperty( "buffers" )] public List<DMFBuffer> Buffers = new List<DMFBuffer>();
+		[JsonProperty( "materials" )] public List<DMFMaterial> Materials = new List<DMFMaterial>();
+
+		public DMFSceneFile( DMFSceneMetaData metadata )
+		{
+			Metadata = metadata;
+		}
+	}
+}
+namespace DMF
+{
+	public class DMFBufferView
+	{
+		[JsonProperty( "bufferId" )] public int BufferId;
+		[JsonProperty( "offset" )] public int Offset;
+		[JsonProperty( "size" )] public int Size;
+
+		public DMFBufferView( int offset, int size )
+		{
+			Offset = offset;
+			Size = size;
+		}
+
+		/// <summary>
+		/// The id is the buffer's position in scene.Buffers. A buffer is added only when it is not
+		/// already present, so shared buffers get one id.
+		/// </summary>
+		public void SetBuffer( DMFBuffer buffer, DMFSceneFile scene )
+		{
+			if( !scene.Buffers.Contains( buffer ) )
+			{
+				scene.Buffers.Add( buffer );
+			}
+			BufferId = scene.Buffers.IndexOf( buffer );
+		}
+	}
+}
+namespace DMF
+{
+	public class DMFCollection
+	{
+		[JsonProperty( "name" )] public string Name;
+
+		public DMFCollection( string name )
+		{
+			Name = name;
+		}
+	}
+}
+namespace DMF
+{
+	public enum DMFNodeType
+	{
+		NODE,
+		MODEL,
+		INSTANCE,
+		ATTACHMENT
+	}
+}
+namespace DMF
+{
+	public enum DMFSemantic
+	{
+		POSITION,
+		NORMAL,
+		TANGENT,
+		COLOR_0,
+		TEXCOORD_0,
+		TEXCOORD_1,
+		JOINTS_0,
+		WEIGHTS_0
+	}
+}
+namespace DMF
+{
+	/// <summary>
+	/// SINGLE_BUFFER keeps all attributes interleaved in one view; MULTI_BUFFER gives each attribute a view of its own.
+	/// </summary>
+	public enum DMFVertexBufferType
+	{
+		SINGLE_BUFFER,
+		MULTI_BUFFER
+	}
+}
