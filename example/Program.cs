@@ -35,7 +35,10 @@ public static class Program
 		primitive.SetIndexBufferView( indexView, scene );
 		primitive.VertexAttributes["POSITION"] = position;
 		primitive.VertexAttributes["NORMAL"] = normal;
-		primitive.SetMaterial( new DMFMaterial( "red", "default" ), scene );
+		DMFMaterial material = new DMFMaterial( "red", "default" );
+		material.TextureIds["albedo"] = 0;
+		material.TextureDescriptors.Add( new DMFTextureDescriptor( 0, "rgb", "albedo" ) );
+		primitive.SetMaterial( material, scene );
 
 		DMFMesh mesh = new DMFMesh();
 		mesh.Primitives.Add( primitive );

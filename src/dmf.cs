@@ -29,7 +29,6 @@ namespace DMF
         public override Quaternion3D ReadJson(JsonReader reader, Type objectType, Quaternion3D existingValue, bool hasExistingValue, JsonSerializer serializer)
         {
             // A null element reads as 0 rather than failing.
-            reader.Read();
             float i = (float)(reader.ReadAsDouble() ?? 0);
             float j = (float)(reader.ReadAsDouble() ?? 0);
             float k = (float)(reader.ReadAsDouble() ?? 0);
@@ -213,7 +212,7 @@ namespace DMF
     {
         [JsonProperty( "semantic" )] public DMFSemantic Semantic;
         [JsonProperty( "elementCount" )] public int ElementCount;
-        [JsonProperty( "elementType" )] public DMFComponentType ElementType;
+        [JsonProperty( "elementType" ), JsonConverter( typeof( DMFComponentTypeConverter ) )] public DMFComponentType ElementType;
         [JsonProperty( "size" )] public int Size;
         [JsonProperty( "stride" )] public int? Stride;
         [JsonProperty( "offset" )] public int? Offset;
@@ -250,6 +249,7 @@ namespace DMF
             Stride = stride;
         }
 
+        [JsonConstructor]
         public DMFVertexAttribute( DMFSemantic semantic, int elementCount, DMFComponentType elementType, int size, int? stride, int? offset )
         {
             Semantic = semantic;
@@ -361,7 +361,6 @@ namespace DMF
         }
         public override Vector3D ReadJson(JsonReader reader, Type objectType, Vector3D existingValue, bool hasExistingValue, JsonSerializer serializer)
         {
-            reader.Read();
             float x = (float)(reader.ReadAsDouble() ?? 0);
             float y = (float)(reader.ReadAsDouble() ?? 0);
             float z = (float)(reader.ReadAsDouble() ?? 0);
@@ -396,7 +395,7 @@ namespace DMF
         }
         public override DMFComponentType ReadJson(JsonReader reader, Type objectType, DMFComponentType existingValue, bool hasExistingValue, JsonSerializer serializer)
         {
-            string text = reader.ReadAsString();
+            string text = (string)reader.Value;
             // A null token is rejected, matching the write side.
             if( text == null )
             {
@@ -513,6 +512,7 @@ namespace DMF
 		public DMFInternalBuffer( string name, byte[] data ) : base( name )
 		{
 			Data = data;
+			Size = data?.Length ?? 0;
 		}
 
       public class DMFInternalBufferDataConverter : JsonConverter<byte[]>
@@ -543,7 +543,7 @@ namespace DMF
          }
          public override byte[] ReadJson(JsonReader reader, Type objectType, byte[] existingValue, bool hasExistingValue, JsonSerializer serializer)
          {
-            string base64String = reader.ReadAsString();
+            string base64String = (string)reader.Value;
 
             // A null or malformed string makes FromBase64String throw, so a missing "data" value
             // fails instead of yielding an empty buffer.
