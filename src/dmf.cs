@@ -678,7 +678,8 @@ namespace DMF
 namespace DMF
 {
 	/// <summary>
-	/// SINGLE_BUFFER keeps all attributes interleaved in one view; MULTI_BUFFER gives each attribute a view of its own.
+	/// SINGLE_BUFFER keeps all attributes interleaved in one view; MULTI_BUFFER gives each
+	/// attribute a view of its own.
 	/// </summary>
 	public enum DMFVertexBufferType
 	{
