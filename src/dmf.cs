@@ -558,8 +558,7 @@ namespace DMF
                   zInflate.Write( compressedBytes, 0, compressedBytes.Length );
                   zInflate.Flush();
                }
-               byte[] decompressedBytes = decompressedOutput.ToArray();
-               return decompressedBytes;
+               return decompressedOutput.ToArray();
             }
          }
       }
