@@ -17,14 +17,14 @@ public static class Program
 		// One triangle: position and normal interleaved, 24 bytes a vertex, then three 16-bit indices.
 		float[] vertices = { 0, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 1, 0, 1, 0, 0, 0, 1 };
 		ushort[] indices = { 0, 1, 2 };
-		byte[] bytes = new byte[vertices.Length * 4 + indices.Length * 2];
-		Buffer.BlockCopy( vertices, 0, bytes, 0, vertices.Length * 4 );
-		Buffer.BlockCopy( indices, 0, bytes, vertices.Length * 4, indices.Length * 2 );
+		byte[] bytes = new byte[vertices.Length * sizeof( float ) + indices.Length * sizeof( ushort )];
+		Buffer.BlockCopy( vertices, 0, bytes, 0, vertices.Length * sizeof( float ) );
+		Buffer.BlockCopy( indices, 0, bytes, vertices.Length * sizeof( float ), indices.Length * sizeof( ushort ) );
 		DMFInternalBuffer buffer = new DMFInternalBuffer( "triangle", bytes );
 
-		DMFBufferView vertexView = new DMFBufferView( 0, vertices.Length * 4 );
+		DMFBufferView vertexView = new DMFBufferView( 0, vertices.Length * sizeof( float ) );
 		vertexView.SetBuffer( buffer, scene );
-		DMFBufferView indexView = new DMFBufferView( vertices.Length * 4, indices.Length * 2 );
+		DMFBufferView indexView = new DMFBufferView( vertices.Length * sizeof( float ), indices.Length * sizeof( ushort ) );
 		indexView.SetBuffer( buffer, scene );
 
 		DMFPrimitive primitive = new DMFPrimitive( 3, 0, 2, 3, 0, 2, 2, DMFVertexBufferType.SINGLE_BUFFER );
